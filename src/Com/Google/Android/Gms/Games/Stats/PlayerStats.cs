@@ -1,0 +1,31 @@
+using Com.Google.Android.Gms.Common.Api;
+
+namespace Com.Google.Android.Gms.Games.Stats
+{
+  /// <summary>
+  /// Java player-statistics interface exposed to C#; the getters mirror the Java method names.
+  /// </summary>
+  public interface PlayerStats
+  {
+    float getAverageSessionLength();
+    
+        
+    float getChurnProbability();
+
+    int getDaysSinceLastPlayed();
+
+    int getNumberOfPurchases();
+
+    int getNumberOfSessions();
+
+    float getSessionPercentile();
+
+    float getSpendPercentile();
+
+    float getSpendProbability();
+
+    float getHighSpenderProbability();
+
+    float getTotalSpendNext28Days();
+  }
+}

@@ -1,0 +1,27 @@
+using UnityEngine;
+
+/// <summary>
+/// Editor helpers run from the context menu to vary props by height.
+/// </summary>
+public class scaleAndRandom : MonoBehaviour {
+
+	public float size;
+
+	public float rotateStr;
+	[ContextMenu("Scale")]
+	public void scaler() {
+		// Scale is inversely proportional to height: size 10 at y 5 gives scale 2; y of 0 divides
+		// by zero.
+		float count = transform.position.y;
+		transform.localScale = Vector3.one;
+		transform.localScale *= size/count;
+	}
+
+	[ContextMenu("Rotate")]
+	public void rotater() {
+		float count = transform.position.y*1;
+		transform.rotation = Quaternion.identity;
+		// Random tilt grows with height, up to rotateStr times y degrees on each axis.
+		transform.Rotate(Random.Range(-rotateStr,rotateStr)*count,Random.Range(-rotateStr,rotateStr)*count,Random.Range(-rotateStr,rotateStr)*count);
+	}
+}
