@@ -180,7 +180,7 @@ public class playerController : MonoBehaviour {
 					// Score texts carry a leading "+", removed before parsing.
 					int i = int.Parse (lastScore.text.Substring (1));
 					lastScore.text = string.Empty;
-					if (isMultiplied) {
+					if (cumulitiveScore.text.StartsWith (myMp + "x ")) {
 						// Removes the "Nx " multiplier prefix, which assumes a one-digit
 						// multiplier.
 						cumulitiveScore.text = cumulitiveScore.text.Substring (3);
@@ -421,7 +421,7 @@ public class playerController : MonoBehaviour {
 			if (lastScore.text != string.Empty) {
 				int i = int.Parse (lastScore.text.Substring (1));
 				if (cumulitiveScore.text != string.Empty) {
-					if (isMultiplied) {
+					if (cumulitiveScore.text.StartsWith (myMp + "x ")) {
 						cumulitiveScore.text = cumulitiveScore.text.Substring (3);
 					}
 					cumulitiveScore.text = "+" + (int.Parse (cumulitiveScore.text.Substring (1)) + i);
