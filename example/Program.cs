@@ -42,7 +42,7 @@ public static class Program {
 		case "click":
 			Input.mouseDown [0] = true;
 			Input.mousePosition = new Vector3 (float.Parse (w [1], CultureInfo.InvariantCulture), number, 0);
-			Input.touches = new [] { new Touch { position = new Vector2 (Input.mousePosition.x, number) } };
+			Input.touches = new [] { new Touch () };
 			break;
 		case "drag":
 			Input.touches = new [] { new Touch { deltaPosition = new Vector2 (number, 0) } };

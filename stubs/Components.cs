@@ -19,10 +19,7 @@ namespace UnityEngine
 		public void Sleep () { velocity = angularVelocity = Vector3.zero; }
 	}
 
-	public class Collider : Component
-	{
-		public bool enabled = true;
-	}
+	public class Collider : Component { }
 
 	public class SphereCollider : Collider
 	{
@@ -68,7 +65,7 @@ namespace UnityEngine
 				Vector3 c = s.transform.position + s.transform.rotation * s.center - ray.origin;
 				float along = Vector3.Dot (c, ray.direction);
 				float miss = Vector3.Dot (c, c) - along * along;
-				if (!s.enabled || miss > s.radius * s.radius)
+				if (miss > s.radius * s.radius)
 					continue;
 				float distance = along - System.MathF.Sqrt (s.radius * s.radius - miss);
 				if (distance >= 0 && (hitInfo.collider == null || distance < hitInfo.distance))

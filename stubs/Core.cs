@@ -229,7 +229,7 @@ namespace UnityEngine
 			get { return parent ? parent.rotation * localRotation : localRotation; }
 			set { localRotation = parent ? Quaternion.Inverse (parent.rotation) * value : value; }
 		}
-		public Vector3 eulerAngles { get { return rotation.eulerAngles; } set { rotation = Quaternion.Euler (value); } }
+		public Vector3 eulerAngles { get { return rotation.eulerAngles; } }
 		public Transform root { get { return parent ? parent.root : this; } }
 		public int childCount { get { return children.Count; } }
 		public Transform GetChild (int index) { return children [index]; }
@@ -362,7 +362,7 @@ namespace UnityEngine
 		public static float deltaTime, time, timeScale = 1, fixedDeltaTime = 0.02f;
 	}
 
-	public enum RuntimePlatform { LinuxPlayer, WindowsPlayer, IPhonePlayer, Android }
+	public enum RuntimePlatform { LinuxPlayer, IPhonePlayer, Android }
 
 	public static class Application
 	{
@@ -404,7 +404,7 @@ namespace UnityEngine
 	public struct Touch
 	{
 		public int fingerId;
-		public Vector2 position, deltaPosition;
+		public Vector2 deltaPosition;
 	}
 
 	/// <summary>The host sets what is pressed for one frame.</summary>
