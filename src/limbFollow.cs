@@ -18,7 +18,7 @@ public class limbFollow : MonoBehaviour {
 	void Start () {
 		if (!rb) {
 			if(transform.GetComponent<Rigidbody>()){ rb = transform.GetComponent<Rigidbody> (); }
-			else { Debug.LogWarning (transform.name + " doesn't have a rigidbody component!");}
+			else { Debug.LogWarning (transform.name + " doesn't have a rigidbody component!"); return; }
 		}
 		// rotationStrength doubles as the angular speed cap, so a strength of 0 also pins the
 		// limb's spin limit at 0.

@@ -217,7 +217,7 @@ public class playerController : MonoBehaviour {
 						float f = x / 150000f;
 						f = f > 1.3f ? 1.3f : f;
 
-						cumulitiveScore.transform.localScale = Vector3.one * (0.13f + 0.07f * (f / 75000f));
+						cumulitiveScore.transform.localScale = Vector3.one * (0.13f + 0.07f * (f));
 						if (cumulitiveScore.text == "+0") {
 							cumulitiveScore.text = string.Empty;
 							isTrickling = false;
@@ -357,6 +357,9 @@ public class playerController : MonoBehaviour {
 		}
 		if (v >= fv) {
 			if (!justFatalized) {
+				// Breaking hits score 10% more: v 10, mp 2 gives 22000.
+				toAdd = (int)(v * 1000 * mp * 1.1);
+				colorOfText = getColor (v / (fv * 1.3f));
 				if (!isLV) {
 					if (useWords == 1) {
 						// Only the first hit and every third after that spawn a word, limiting
@@ -364,9 +367,6 @@ public class playerController : MonoBehaviour {
 						if (currentHits == maxHits || currentHits == 0) {
 							Transform t = Instantiate (floatText, point, Quaternion.identity);
 							int rand = Random.Range (0, 9);
-							// Breaking hits score 10% more: v 10, mp 2 gives 22000.
-							toAdd = (int)(v * 1000 * mp * 1.1);
-							colorOfText = getColor (v / (fv * 1.3f));
 							if (rand == 0) {
 								t.GetComponent<copyCamera> ().setText ("SNAP", v / (fv * 1.3f));
 							} else if (rand == 1) {

@@ -163,7 +163,7 @@ public class showCompleteMenu : MonoBehaviour
         if (h > l)
         {
             q.text = "Hi Score: " + h;
-            aSource.PlayOneShot(happySound, 0.7f);
+            aSource.PlayOneShot(sadSound, 0.7f);
             if (Social.localUser.authenticated)
             {
                 showScoreBoard.SetActive(true);

@@ -52,6 +52,7 @@ public class watchAd : MonoBehaviour {
 				AudioListener.volume = 0f;
 				searchForAd = false;
 				Advertisement.Show("rewardedVideo",new ShowOptions{resultCallback = HandleAdResult});
+				return;
 			}
 			timeOut -= Time.deltaTime;
 			// Truncated seconds left drive the dots; 0 leaves the last text until timeout.

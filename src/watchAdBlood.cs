@@ -46,6 +46,7 @@ public class watchAdBlood : MonoBehaviour {
 				AudioListener.volume = 0f;
 				searchForAd = false;
 				Advertisement.Show("rewardedVideo",new ShowOptions{resultCallback = HandleAdResult});
+				return;
 			}
 			timeOut -= Time.deltaTime;
 			int i = ((int)timeOut);

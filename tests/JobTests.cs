@@ -183,6 +183,8 @@ public class JobTests : Play {
 		Assert.All (ragdoll.limbFollowList, l => Assert.Same (ragdoll.GetComponent<playerController> (), l.GetComponent<collisionReport> ().listener));
 		Do (Push);
 		Assert.Equal (new [] { false, false, true, true }, ragdoll.limbFollowList.Select (l => l.enabled));
+		new GameObject ("Loose").AddComponent<limbFollow> ().target = bone;
+		Assert.DoesNotContain ("Exception", Output ("wait 0.02"));
 		bone.localPosition += Vector3.forward;
 		Do ("wait 0.04");
 		Assert.True (head.GetComponent<Rigidbody> ().velocity.z > 0);

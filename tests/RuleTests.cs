@@ -30,7 +30,7 @@ public class RuleTests : Play {
 		Assert.Equal (1, Count ("Word"));
 		Do ("hit Spine 12");
 		Assert.Equal (2, Count ("Word"));
-		Assert.Equal ("+13200", Text ("Pending"));
+		Assert.Equal ("+39600", Text ("Pending"));
 	}
 
 	[Fact]
@@ -41,7 +41,7 @@ public class RuleTests : Play {
 		Assert.Equal (0, Count ("Word"));
 		Assert.Equal (1, Get<Transform> ("Car").childCount);
 		Do ("hit Spine 12");
-		Assert.Equal ("", Text ("Last"));
+		Assert.Equal ("+13200", Text ("Last"));
 	}
 
 	[Fact]
