@@ -40,7 +40,7 @@ public class playerController : MonoBehaviour {
 	public Transform canvas;
 	public Text totalScoreDisplay, cumulitiveScore, lastScore;
 	public AudioClip coin;
-	bool isLV;
+	bool isAndroid;
 
 	bool isTrickling;
 	/// <summary>
@@ -55,7 +55,7 @@ public class playerController : MonoBehaviour {
 	Color cy = Color.yellow;
 	Color cr = Color.red;
 	void Start () {
-		isLV = Application.platform == RuntimePlatform.Android;
+		isAndroid = Application.platform == RuntimePlatform.Android;
 		// Skin index comes straight from prefs and must be within skins.
 		skin = PlayerPrefs.GetInt ("char");
 		useBlood = PlayerPrefs.GetInt ("blood");
@@ -328,7 +328,7 @@ public class playerController : MonoBehaviour {
 					justFatalized = true;
 					if (useWords == 1) {
 						Transform t = Instantiate (floatText, point, Quaternion.identity);
-						if (isLV) {
+						if (isAndroid) {
 							t.GetComponent<copyCamera> ().setText ("K.O. x" + (int)mp, 1);
 						} else {
 							t.GetComponent<copyCamera> ().setText ("FATAL x" + (int)mp, 1);
@@ -360,7 +360,7 @@ public class playerController : MonoBehaviour {
 				// Breaking hits score 10% more: v 10, mp 2 gives 22000.
 				toAdd = (int)(v * 1000 * mp * 1.1);
 				colorOfText = getColor (v / (fv * 1.3f));
-				if (!isLV) {
+				if (!isAndroid) {
 					if (useWords == 1) {
 						// Only the first hit and every third after that spawn a word, limiting
 						// clutter.

@@ -12,16 +12,16 @@ public class scaleAndRandom : MonoBehaviour {
 	public void scaler() {
 		// Scale is inversely proportional to height: size 10 at y 5 gives scale 2; y of 0 divides
 		// by zero.
-		float count = transform.position.y;
+		float height = transform.position.y;
 		transform.localScale = Vector3.one;
-		transform.localScale *= size/count;
+		transform.localScale *= size/height;
 	}
 
 	[ContextMenu("Rotate")]
 	public void rotater() {
-		float count = transform.position.y*1;
+		float height = transform.position.y*1;
 		transform.rotation = Quaternion.identity;
 		// Random tilt grows with height, up to rotateStr times y degrees on each axis.
-		transform.Rotate(Random.Range(-rotateStr,rotateStr)*count,Random.Range(-rotateStr,rotateStr)*count,Random.Range(-rotateStr,rotateStr)*count);
+		transform.Rotate(Random.Range(-rotateStr,rotateStr)*height,Random.Range(-rotateStr,rotateStr)*height,Random.Range(-rotateStr,rotateStr)*height);
 	}
 }

@@ -84,22 +84,22 @@ public class showCompleteMenu : MonoBehaviour
         {
             long w = long.Parse(PlayerPrefs.GetString("cumScore", "0"));
 
-            string baseNan = Application.platform == RuntimePlatform.IPhonePlayer ? "ragdollpushcumulitiveleaderboard" : "YOUR_GPGS_CUMULATIVE_LEADERBOARD_ID";
+            string cumulativeLeaderboard = Application.platform == RuntimePlatform.IPhonePlayer ? "ragdollpushcumulitiveleaderboard" : "YOUR_GPGS_CUMULATIVE_LEADERBOARD_ID";
 
             // With no local total, the running sum is seeded from the player's server entry so a
             // reinstall does not restart it.
             if (w == 0 && Social.localUser.authenticated)
             {
-                string treal = Social.localUser.id;
+                string userId = Social.localUser.id;
                 long dledPrev = 0;
-                Social.LoadScores(baseNan, delegate (IScore[] scores)
+                Social.LoadScores(cumulativeLeaderboard, delegate (IScore[] scores)
                 {
 
                     if (scores.Length > 0)
                     {
                         foreach (IScore s in scores)
                         {
-                            if (treal == s.userID)
+                            if (userId == s.userID)
                             {
                                 dledPrev = s.value;
                                 break;
@@ -119,7 +119,7 @@ public class showCompleteMenu : MonoBehaviour
                     // For example a stored total of 1200 plus this round's 300 reports 1500.
                     w += l;
 
-                    Social.ReportScore(w, baseNan, delegate (bool success)
+                    Social.ReportScore(w, cumulativeLeaderboard, delegate (bool success)
                     {
                         if (success)
                         {
@@ -142,7 +142,7 @@ public class showCompleteMenu : MonoBehaviour
             {
                 w += l;
 
-                Social.ReportScore(w, baseNan, delegate (bool success)
+                Social.ReportScore(w, cumulativeLeaderboard, delegate (bool success)
                 {
                     if (success)
                     {

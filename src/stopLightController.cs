@@ -7,7 +7,7 @@ using UnityEngine;
 public class stopLightController : MonoBehaviour
 {
 	private float realTimer;
-	private float realDealy;
+	private float realDelay;
 
 	public float timer = 10f;
 
@@ -51,7 +51,7 @@ public class stopLightController : MonoBehaviour
 		}
 
 		realTimer = timer;
-		realDealy = switchDelayTimer;
+		realDelay = switchDelayTimer;
 	}
 
 	/// <summary>
@@ -65,9 +65,9 @@ public class stopLightController : MonoBehaviour
 			realTimer -= Time.deltaTime;
 		}
 		else
-			if (realDealy > 0)
+			if (realDelay > 0)
 		{
-			realDealy -= Time.deltaTime;
+			realDelay -= Time.deltaTime;
 		}
 		else
 		{
