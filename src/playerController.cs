@@ -207,7 +207,7 @@ public class playerController : MonoBehaviour {
 						}
 						// Step size scales with the digit count: "+4500" has 4 digits, so 10^3/3 =
 						// 333 moves per frame.
-						int i = (int)Mathf.Pow (10f, (float)(cumulitiveScore.text.Length - 2)) / 3;
+						int i = (int)Mathf.Pow (10f, cumulitiveScore.text.Length - 2) / 3;
 						// Small sums move at least 1 per frame so the trickle always ends.
 						i = i == 0 ? 1 : i;
 						totalScoreDisplay.text = string.Empty + (int.Parse (totalScoreDisplay.text) + i);
@@ -217,7 +217,7 @@ public class playerController : MonoBehaviour {
 						float f = x / 150000f;
 						f = f > 1.3f ? 1.3f : f;
 
-						cumulitiveScore.transform.localScale = Vector3.one * (0.13f + 0.07f * (f));
+						cumulitiveScore.transform.localScale = Vector3.one * (0.13f + 0.07f * f);
 						if (cumulitiveScore.text == "+0") {
 							cumulitiveScore.text = string.Empty;
 							isTrickling = false;
@@ -312,8 +312,7 @@ public class playerController : MonoBehaviour {
 						cblood = Random.Range (0, blood.Length);
 					}
 					lastBlood = cblood;
-					Transform b;
-					b = Instantiate (blood [cblood], point, Quaternion.LookRotation (normal));
+					Transform b = Instantiate (blood [cblood], point, Quaternion.LookRotation (normal));
 					b.Translate (normal * -0.12f, Space.World);
 					b.Rotate (0, 0, Random.Range (0f, 360f));
 
@@ -351,7 +350,7 @@ public class playerController : MonoBehaviour {
 
 
 					isMultiplied = true;
-					myMp = (int)(mp);
+					myMp = (int)mp;
 				}
 			}
 		}
@@ -432,7 +431,7 @@ public class playerController : MonoBehaviour {
 				cumulitiveScore.color = getColor (x / 150000f);
 				float fs = x / 150000f;
 				fs = fs > 1.3f ? 1.3f : fs;
-				cumulitiveScore.transform.localScale = Vector3.one * (0.13f + 0.07f * (fs));
+				cumulitiveScore.transform.localScale = Vector3.one * (0.13f + 0.07f * fs);
 				if (isMultiplied) {
 					// The fatal multiplier is shown as a prefix until the sum is finalised.
 					cumulitiveScore.text = myMp + "x " + cumulitiveScore.text;

@@ -19,7 +19,7 @@ public class scaleAndRandom : MonoBehaviour {
 
 	[ContextMenu("Rotate")]
 	public void rotater() {
-		float height = transform.position.y*1;
+		float height = transform.position.y;
 		transform.rotation = Quaternion.identity;
 		// Random tilt grows with height, up to rotateStr times y degrees on each axis.
 		transform.Rotate(Random.Range(-rotateStr,rotateStr)*height,Random.Range(-rotateStr,rotateStr)*height,Random.Range(-rotateStr,rotateStr)*height);

@@ -40,7 +40,7 @@ public class showCompleteMenu : MonoBehaviour
         if (submittingScore)
         {
             // Cycles the dots every second over a ten-second period.
-            int z = ((int)dTime) % 10;
+            int z = (int)dTime % 10;
 
 
             if (z == 0 || z == 3 || z == 6 || z == 9)

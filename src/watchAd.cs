@@ -56,7 +56,7 @@ public class watchAd : MonoBehaviour {
 			}
 			timeOut -= Time.deltaTime;
 			// Truncated seconds left drive the dots; 0 leaves the last text until timeout.
-			int i = ((int)timeOut);
+			int i = (int)timeOut;
 			if (i == 9|| i==6|| i==3) {
 				text.text = "Loading.";
 			} else if (i == 8|| i==5|| i==2)  {

@@ -49,7 +49,7 @@ public class watchAdChar : MonoBehaviour {
 				return;
 			}
 			timeOut -= Time.deltaTime;
-			int i = ((int)timeOut);
+			int i = (int)timeOut;
 			if (i == 9|| i==6|| i==3) {
 				text.text = "Loading.";
 			} else if (i == 8|| i==5|| i==2)  {
